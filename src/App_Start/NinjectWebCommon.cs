@@ -11,6 +11,8 @@ using Ninject.Web.Common;
 using System;
 using System.Web;
 
+[assembly: PreApplicationStartMethod(typeof(CORE.BackOffice.UI.App_Start.NinjectWebCommon), "Start")]
+
 namespace CORE.BackOffice.UI.App_Start
 {
     /// <summary>
@@ -88,7 +90,7 @@ namespace CORE.BackOffice.UI.App_Start
             kernel.Bind<IFuncionarioApplication>().To<FuncionarioApplication>();
             kernel.Bind<IFormApplication>().To<FormApplication>();
             kernel.Bind<IProfileApplication>().To<ProfileApplication>();
-            kernel.Bind<IProfileXFormApplication>().To<ComputerProductApplication>();
+            kernel.Bind<IProfileXFormApplication>().To<ProfileXFormApplication>();
             kernel.Bind<IConfigurationApplication>().To<ConfigurationApplication>();
             kernel.Bind<IPageApplication>().To<PageApplication>();
             kernel.Bind<IProductApplication>().To<ProductApplication>();

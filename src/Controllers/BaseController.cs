@@ -1,8 +1,5 @@
 using CORE.Application.Interfaces;
 using CORE.Application.Services;
-using CORE.CrossCutting.Transaction.Interfaces;
-using CORE.CrossCutting.Transaction.Source;
-using CORE.CrossCutting.Utilities;
 using CORE.Domain.Entities;
 using CORE.Domain.Interfaces.Repositories;
 using CORE.Domain.Interfaces.Services;

@@ -7,8 +7,8 @@ using AutoMapper;
 using CORE.Application.Interfaces;
 using CORE.BackOffice.UI.Models;
 using CORE.BackOffice.UI.ViewModels.ComputerProduct;
+using CORE.CrossCutting;
 using CORE.Domain.Entities;
-using CORE.Domain.Enums;
 
 namespace CORE.BackOffice.UI.Controllers
 {

@@ -62,32 +62,32 @@ namespace CORE.BackOffice.UI.Controllers
         [HttpGet]
         public ActionResult Create()
         {
-            return View(new ProfileViewModel());
+            return View(new FormViewModel());
         }
 
         /// <summary>
         /// Returns JSON instead of a view, so a failure never sends the user away from the form.
         /// </summary>
         [HttpPost]
-        public JsonResult Create(ProfileViewModel profile)
+        public JsonResult Create(FormViewModel form)
         {
             try
             {
                 // The current user is stamped here on the server, so any creator value posted by
                 // the client is overwritten.
-                profile.CreateUser = idUserCurrent;
+                form.CREATE_USER = idUserCurrent;
 
-                var id = this._profileApplication.Create(Mapper.Map<ProfileViewModel, Profile>(profile));
+                var id = this._formApplication.Create(Mapper.Map<FormViewModel, Form>(form));
 
-                return Json(new { Result = StatusReturn.Success.ToString(), Title = "Perfil", InfoReturn = Messages.CreateSuccess });
+                return Json(new { Result = StatusReturn.Success.ToString(), Title = "Tela", InfoReturn = Messages.CreateSuccess });
             }
             catch (FaultException fe)
             {
-                return Json(new { Result = StatusReturn.Warning.ToString(), Title = "Perfil", InfoReturn = fe.Message });
+                return Json(new { Result = StatusReturn.Warning.ToString(), Title = "Tela", InfoReturn = fe.Message });
             }
             catch (Exception ex)
             {
-                return Json(new { Result = StatusReturn.Error.ToString(), Title = "Perfil", InfoReturn = ex.Message });
+                return Json(new { Result = StatusReturn.Error.ToString(), Title = "Tela", InfoReturn = ex.Message });
             }
         }
 
@@ -121,11 +121,11 @@ namespace CORE.BackOffice.UI.Controllers
             }
             catch (FaultException fe)
             {
-                return Json(new { Result = StatusReturn.Warning.ToString(), Title = "Perfil", InfoReturn = fe.Message });
+                return Json(new { Result = StatusReturn.Warning.ToString(), Title = "Tela", InfoReturn = fe.Message });
             }
             catch (Exception ex)
             {
-                return Json(new { Result = StatusReturn.Error.ToString(), Title = "Perfil", InfoReturn = ex.Message });
+                return Json(new { Result = StatusReturn.Error.ToString(), Title = "Tela", InfoReturn = ex.Message });
             }
         }
 
@@ -134,36 +134,32 @@ namespace CORE.BackOffice.UI.Controllers
         {
             try
             {
-                var profile = new Profile
-                {
-                    UserModified = idUserCurrent
-                };
-                this._profileApplication.Edit(profile);
+                this._formApplication.Delete(Id);
 
-                return Json(new { Result = StatusReturn.Success.ToString(), Title = "Perfil", InfoReturn = Messages.DeleteSuccess });
+                return Json(new { Result = StatusReturn.Success.ToString(), Title = "Tela", InfoReturn = Messages.DeleteSuccess });
             }
             catch (FaultException fe)
             {
-                return Json(new { Result = StatusReturn.Warning.ToString(), Title = "Perfil", InfoReturn = fe.Message });
+                return Json(new { Result = StatusReturn.Warning.ToString(), Title = "Tela", InfoReturn = fe.Message });
             }
             catch (Exception ex)
             {
-                return Json(new { Result = StatusReturn.Error.ToString(), Title = "Perfil", InfoReturn = ex.Message });
+                return Json(new { Result = StatusReturn.Error.ToString(), Title = "Tela", InfoReturn = ex.Message });
             }
         }
 
         /// <summary>
-        /// Runs the same filter as the profile list, then returns the rows as a PDF download, an
+        /// Runs the same filter as the screen list, then returns the rows as a PDF download, an
         /// Excel download or a plain view, depending on TYPE_EXPORT.
         /// </summary>
         [HttpPost]
-        public ActionResult Export(ProfileFilterViewModel profileViewModel)
+        public ActionResult Export(FormFilterViewModel formViewModel)
         {
-            var resultService = this._profileApplication.Get(Mapper.Map<ProfileFilterViewModel, Profile>(profileViewModel));
+            var resultService = this._formApplication.Get(Mapper.Map<FormFilterViewModel, Form>(formViewModel));
 
-            var result = Mapper.Map<List<Profile>, List<ProfileViewModel>>(resultService);
+            var result = Mapper.Map<List<Form>, List<FormViewModel>>(resultService);
 
-            string exportType = profileViewModel.TYPE_EXPORT;
+            string exportType = formViewModel.TYPE_EXPORT;
 
             switch (exportType)
             {

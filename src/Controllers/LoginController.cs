@@ -1,5 +1,4 @@
 using CORE.Application.Interfaces;
-using CORE.BackOffice.UI.DI;
 using CORE.BackOffice.UI.Models;
 using CORE.BackOffice.UI.ViewModels;
 using CORE.BackOffice.UI.ViewModels.User;

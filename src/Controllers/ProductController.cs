@@ -2,6 +2,7 @@ using AutoMapper;
 using CORE.Application.Interfaces;
 using CORE.BackOffice.UI.Models;
 using CORE.BackOffice.UI.ViewModels.Product;
+using CORE.CrossCutting;
 using CORE.Domain.Entities;
 using System;
 using System.Collections.Generic;

@@ -3,6 +3,7 @@ using CORE.Application.Interfaces;
 using CORE.BackOffice.UI.Models;
 using CORE.BackOffice.UI.ViewModels.Product;
 using CORE.BackOffice.UI.ViewModels.ProductType;
+using CORE.CrossCutting;
 using CORE.Domain.Entities;
 using System;
 using System.Collections.Generic;

@@ -10,6 +10,7 @@ using System.ServiceModel;
 using System.Web.Mvc;
 using System.Web.UI;
 using System.Web.UI.WebControls;
+using Profile = CORE.Domain.Entities.Profile;
 
 namespace CORE.BackOffice.UI.Controllers
 {
