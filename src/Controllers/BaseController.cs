@@ -149,6 +149,7 @@ namespace CORE.BackOffice.UI.Controllers
                             }
                             break;
                         case "EDIT":
+                        case "INCLUDEPAGE":
                         case "FILEUPLOAD":
                         case "FILEDOWNLOAD":
                             existAccess = _user.Profile.ProfileXForm.Any(x => x.Form.Name.Equals(controllerName) && x.FlUpdate == true);
@@ -159,6 +160,7 @@ namespace CORE.BackOffice.UI.Controllers
                             }
                             break;
                         case "EXPORTTOEXCEL":
+                        case "EXPORT":
                             existAccess = _user.Profile.ProfileXForm.Any(x => x.Form.Name.Equals(controllerName) && x.FlSearch == true);
 
                             if (existAccess)
@@ -380,7 +382,7 @@ namespace CORE.BackOffice.UI.Controllers
 
             lstComputer.AddRange(_computerApplication.Get());
 
-            SelectList result = new SelectList(lstComputer, "IdComputer", "Ip", idComputer);
+            SelectList result = new SelectList(lstComputer, "IdComputer", "Description", idComputer);
 
             return result;
         }
@@ -400,7 +402,7 @@ namespace CORE.BackOffice.UI.Controllers
 
             lstProduct.AddRange(_productApplication.Get());
 
-            SelectList result = new SelectList(lstProduct, "IdProduct", "Name", idProduct);
+            SelectList result = new SelectList(lstProduct, "IdProduct", "Descricao", idProduct);
 
             return result;
         }
@@ -493,7 +495,7 @@ namespace CORE.BackOffice.UI.Controllers
 
             lstCustomer.AddRange(_funcionarioApplication.Get());
 
-            SelectList result = new SelectList(lstCustomer, "IdCustomer", "Name", idCustomer);
+            SelectList result = new SelectList(lstCustomer, "IdFuncionario", "Nome", idCustomer);
 
             return result;
         }

@@ -74,8 +74,10 @@ namespace CORE.BackOffice.UI.Controllers
         [HttpPost]
         public JsonResult IncludePage(ViewModelCustom map)
         {
+            var page = _pageApplication.GetPageById(map.IdPage);
+            page.ID_MAP = map.IdPath;
+            _pageApplication.Edit(page);
 
-          
             return Json(new { status = StatusReturn.Warning.ToString(), description = "Página", message = "" });
         }
     }

@@ -16,7 +16,7 @@ namespace CORE.BackOffice.UI.Controllers
             var listPage = _pageApplication.GetPage(new Domain.Entities.PAGE() { URL = page });
             if (listPage.Count() > 0)
             {             
-                return View("Index", listPage.First().CONTENT);
+                return View("Index", (object)listPage.First().CONTENT);
             }
             
             

@@ -60,9 +60,9 @@ namespace CORE.BackOffice.UI.Controllers
         [HttpGet]
         public ActionResult Create()
         {
-            // The drop-down lists are filled before the form renders. The true flag is passed only
-            // for the create form, while edit passes false.
-            return View(new ProductViewModel() { ProductType = DDLProductType(null, true), Customer = DDLCustomer(null, true) });
+            // The drop-down lists are filled before the form renders, with the false flag like the
+            // edit form.
+            return View(new ProductViewModel() { ProductType = DDLProductType(null, false), Customer = DDLCustomer(null, false) });
         }
 
         [HttpPost]

@@ -24,7 +24,7 @@ namespace TheArtOfDev.HtmlRenderer.PdfSharp
                 GlobalFontSettings.FontResolver = new DejaVuFontResolver();
             }
 
-            string text = Regex.Replace(html ?? "", "<(script|style|head)[^>]*>.*?</\\1>", "", RegexOptions.Singleline | RegexOptions.IgnoreCase);
+            string text = Regex.Replace(Regex.Replace(html ?? "", "\\s+", " "), "<(script|style|head)[^>]*>.*?</\\1>", "", RegexOptions.IgnoreCase);
             text = Regex.Replace(text, "</t[dh]>", " ", RegexOptions.IgnoreCase);
             text = Regex.Replace(text, "<br[^>]*>|</(p|div|tr|li|h[1-6]|table|caption)>", "\n", RegexOptions.IgnoreCase);
             text = WebUtility.HtmlDecode(Regex.Replace(text, "<[^>]*>", ""));
@@ -35,7 +35,7 @@ namespace TheArtOfDev.HtmlRenderer.PdfSharp
             PdfPage page = null;
             double y = 0;
 
-            foreach (string line in text.Split('\n').Select(l => Regex.Replace(l, "\\s+", " ").Trim()).Where(l => l != ""))
+            foreach (string line in text.Split('\n').Select(l => l.Trim()).Where(l => l != ""))
             {
                 foreach (string part in Wrap(line, font, pageSize, margin))
                 {

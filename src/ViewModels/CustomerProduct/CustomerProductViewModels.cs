@@ -1,3 +1,4 @@
+using System.ComponentModel.DataAnnotations;
 using System.Web.Mvc;
 
 namespace CORE.BackOffice.UI.ViewModels.CustomerProduct
@@ -7,7 +8,9 @@ namespace CORE.BackOffice.UI.ViewModels.CustomerProduct
         public int IdCustomerXProduct { get; set; }
         public int IdCustomer { get; set; }
         public int IdProduct { get; set; }
+        [Editable(false)]
         public string CustomerNome { get; set; }
+        [Editable(false)]
         public string ProductDescricao { get; set; }
         public int CREATE_USER { get; set; }
         public int USER_MODIFIED { get; set; }

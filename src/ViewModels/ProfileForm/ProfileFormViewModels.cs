@@ -1,3 +1,4 @@
+using System.ComponentModel.DataAnnotations;
 using System.Web.Mvc;
 
 namespace CORE.BackOffice.UI.ViewModels.ProfileForm
@@ -7,7 +8,9 @@ namespace CORE.BackOffice.UI.ViewModels.ProfileForm
         public int ID_PROFILE_FORM { get; set; }
         public int ID_PROFILE { get; set; }
         public int ID_FORM { get; set; }
+        [Editable(false)]
         public string ProfileName { get; set; }
+        [Editable(false)]
         public string FormName { get; set; }
         public bool FlSearch { get; set; }
         public bool FlCreate { get; set; }
