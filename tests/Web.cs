@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Configuration;
 using System.Reflection;
 using System.IO;
+using System.Linq;
 using System.Security.Principal;
 using System.Web;
 using System.Web.Mvc;
@@ -57,6 +58,43 @@ namespace CORE.BackOffice.UI.Tests
         public static object Json(ActionResult result, string name)
         {
             return new RouteValueDictionary(((JsonResult)result).Data)[name];
+        }
+
+        /// <summary>
+        /// The outcome of a JSON answer, whichever of its shapes the controller uses.
+        /// </summary>
+        public static object Status(ActionResult result)
+        {
+            return Json(result, "status") ?? Json(result, "Result");
+        }
+
+        /// <summary>
+        /// The rows of a list partial.
+        /// </summary>
+        public static List<TRow> Rows<TRow>(ActionResult result)
+        {
+            return (List<TRow>)((PartialViewResult)result).Model;
+        }
+
+        /// <summary>
+        /// Runs the controller's own OnActionExecuting (licence check and access rights) for an action.
+        /// </summary>
+        public static ActionResult Filter(Controller controller, string action)
+        {
+            var descriptor = new ReflectedActionDescriptor(controller.GetType().GetMethod(action, new[] { typeof(int) }) ?? controller.GetType().GetMethods().First(m => m.Name == action), action, new ReflectedControllerDescriptor(controller.GetType()));
+            var context = new ActionExecutingContext(controller.ControllerContext, descriptor, new Dictionary<string, object>());
+            typeof(Controller).GetMethod("OnActionExecuting", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(controller, new object[] { context });
+            return context.Result;
+        }
+
+        public static TService Get<TService>()
+        {
+            return DependencyResolver.Current.GetService<TService>();
+        }
+
+        public static string Unique()
+        {
+            return "T" + Guid.NewGuid().ToString("N").Substring(0, 10);
         }
 
         private class Context : HttpContextWrapper
