@@ -1,5 +1,14 @@
+using CORE.Application.Interfaces;
 using CORE.BackOffice.UI.Controllers;
+using CORE.BackOffice.UI.Models;
 using CORE.BackOffice.UI.ViewModels;
+using CORE.BackOffice.UI.ViewModels.User;
+using CORE.Domain.Entities;
+using System.Configuration;
+using System.IO;
+using System.Linq;
+using System.Net.Configuration;
+using System.Web.Mvc;
 using Xunit;
 
 namespace CORE.BackOffice.UI.Tests
@@ -24,6 +33,60 @@ namespace CORE.BackOffice.UI.Tests
 
             Assert.Equal("Usuário ou senha inválido!", Web.Json(controller.Index(new LoginViewModel { UserName = "admin", Password = "x" }), "message"));
             Assert.Equal("Usuário não encontrado!", Web.Json(controller.Index(new LoginViewModel { UserName = "ninguem", Password = "x" }), "message"));
+        }
+
+        [Fact]
+        public void TheLoginPageShowsThisMachinesAddressAndLogOffEndsTheSession()
+        {
+            var controller = Web.Controller<LoginController>("admin");
+
+            Assert.IsType<ViewResult>(controller.Index());
+            Assert.Equal(Core.Security.Info.GetEnderecosFisicos()[0], controller.ViewBag.Address);
+            Assert.Matches("^[0-9A-F]{12}$", (string)controller.ViewBag.Address);
+            Assert.Equal("Index", ((RedirectToRouteResult)controller.LogOff()).RouteValues["action"]);
+            Assert.Null(controller.Session["Usuario"]);
+        }
+
+        [Fact]
+        public void ResetPasswordStoresANewPasswordAndMailsIt()
+        {
+            var users = Web.Get<IUserApplication>();
+            string login = Web.Unique();
+            users.Create(new User { Login = login, Password = "antiga", Name = login, Email = login + "@core.local", IdCompany = 1, IdProfile = 1 });
+            var smtp = (SmtpSection)ConfigurationManager.GetSection("system.net/mailSettings/smtp");
+            var folder = Directory.CreateDirectory(smtp.SpecifiedPickupDirectory.PickupDirectoryLocation);
+            var before = folder.GetFiles().Select(f => f.Name).ToList();
+
+            var result = (ViewResult)Web.Controller<LoginController>().ResetPassword(new ResetPasswordViewModel { EMAIL = login + "@core.local" });
+
+            Assert.Equal("ResetPassword_Sucess", result.ViewName);
+            Assert.Equal(StatusReturn.Success, ((ResetPasswordViewModel)result.Model).Status);
+            string password = users.SignIn(new User { Login = login }).Password;
+            Assert.NotEqual("antiga", password);
+            var mail = File.ReadAllText(Assert.Single(folder.GetFiles(), f => !before.Contains(f.Name)).FullName);
+            Assert.Contains(login + "@core.local", mail);
+            string body = mail.Substring(mail.IndexOf("\r\n\r\n") + 4).Trim();
+            Assert.Contains(password, System.Text.Encoding.UTF8.GetString(System.Convert.FromBase64String(body)));
+        }
+
+        [Fact]
+        public void ResetPasswordOfAnUnknownEmailIsAWarningAndChangesNothing()
+        {
+            var result = (ViewResult)Web.Controller<LoginController>().ResetPassword(new ResetPasswordViewModel { EMAIL = "ninguem@core.local" });
+
+            Assert.Equal("", result.ViewName);
+            Assert.Equal(StatusReturn.Warning, ((ResetPasswordViewModel)result.Model).Status);
+            Assert.Equal(StatusReturn.Warning, ((ResetPasswordViewModel)((ViewResult)Web.Controller<LoginController>().ResetPassword(new ResetPasswordViewModel())).Model).Status);
+            Assert.Equal("admin", Web.Get<IUserApplication>().SignIn(new User { Login = "admin" }).Password);
+        }
+
+        [Fact]
+        public void TheChangePasswordPageRenders()
+        {
+            var controller = Web.Controller<LoginController>("admin");
+
+            Assert.IsType<ChangePasswordViewModel>(((ViewResult)controller.ChangePassword()).Model);
+            Assert.IsType<ChangePasswordViewModel>(((ViewResult)controller.ChangePassword(new ChangePasswordViewModel())).Model);
         }
     }
 }
