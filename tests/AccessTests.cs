@@ -75,12 +75,14 @@ namespace CORE.BackOffice.UI.Tests
         public void TheLayoutGetsTheSystemNameColourAndTheProbationList()
         {
             var controller = Web.Controller<HomeController>("admin");
+            string nome = Web.Unique();
+            Web.Get<IFuncionarioApplication>().Create(new Funcionario { Nome = nome, IdCompany = 1, DataAdmissao = DateTime.Today.AddDays(-85) });
 
             Web.Filter(controller, "Index");
 
             Assert.Equal("CORE Back Office", controller.ViewBag.name_system);
             Assert.Equal("#1f6fb2", controller.ViewBag.color_system);
-            Assert.Contains(((List<Funcionario>)controller.ViewBag.ListaPrazoExperiencia), f => f.Nome == "Ana Souza");
+            Assert.Contains(((List<Funcionario>)controller.ViewBag.ListaPrazoExperiencia), f => f.Nome == nome);
         }
 
         [Fact]
