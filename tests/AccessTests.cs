@@ -89,7 +89,7 @@ namespace CORE.BackOffice.UI.Tests
         public void TheProbationListHoldsTheCompanysEmployeesWhoseContractEndsSoon()
         {
             var funcionarios = Web.Get<IFuncionarioApplication>();
-            int company = new Random().Next(1000, 100000);
+            int company = funcionarios.Get().Max(f => f.IdCompany) + 2;
             foreach (var dias in new[] { 85, 42, 60, 91, 0 })
             {
                 funcionarios.Create(new Funcionario { Nome = "Admitido há " + dias, IdCompany = company, DataAdmissao = DateTime.Today.AddDays(-dias) });
