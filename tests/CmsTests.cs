@@ -54,6 +54,19 @@ namespace CORE.BackOffice.UI.Tests
         }
 
         [Fact]
+        public void HtmlContentReachesThePagePostsButNoOtherScreens()
+        {
+            var config = System.Xml.Linq.XDocument.Load(System.IO.Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "../../../../src/Web.config"));
+            Assert.Equal("2.0", (string)config.Descendants("httpRuntime").Single().Attribute("requestValidationMode"));
+            foreach (var action in new[] { "Create", "Edit" })
+            {
+                var method = typeof(PageController).GetMethod(action, new[] { typeof(PageViewModel) });
+                Assert.False(method.GetCustomAttributes(typeof(ValidateInputAttribute), true).Cast<ValidateInputAttribute>().Single().EnableValidation);
+                Assert.Empty(typeof(CargoController).GetMethod(action, new[] { typeof(ViewModels.Cargo.CargoViewModel) }).GetCustomAttributes(typeof(ValidateInputAttribute), true));
+            }
+        }
+
+        [Fact]
         public void APageIsShownByItsUrlWithItsContentAsTheModel()
         {
             var controller = Web.Controller<PageCustomController>();

@@ -81,12 +81,30 @@ namespace CORE.BackOffice.UI.Tests
         }
 
         [Fact]
-        public void TheChangePasswordPageRenders()
+        public void ChangePasswordStoresTheNewPasswordOfTheSignedInUserAndRefusesAWrongCurrentOne()
+        {
+            var users = Web.Get<IUserApplication>();
+            string login = Web.Unique();
+            users.Create(new User { Login = login, Password = "antiga", Name = login, Email = login + "@core.local", IdCompany = 1, IdProfile = 1 });
+            var controller = Web.Controller<LoginController>(login);
+
+            Assert.IsType<ChangePasswordViewModel>(((ViewResult)controller.ChangePassword()).Model);
+            var done = (ChangePasswordViewModel)((ViewResult)controller.ChangePassword(new ChangePasswordViewModel { Password = "antiga", NewPassword = "nova", ConfirmPassword = "nova" })).Model;
+            Assert.Equal(StatusReturn.Success, done.Status);
+            Assert.Equal("nova", users.SignIn(new User { Login = login }).Password);
+            var refused = (ChangePasswordViewModel)((ViewResult)controller.ChangePassword(new ChangePasswordViewModel { Password = "antiga", NewPassword = "outra", ConfirmPassword = "outra" })).Model;
+            Assert.Equal(StatusReturn.Warning, refused.Status);
+            Assert.Equal("nova", users.SignIn(new User { Login = login }).Password);
+        }
+
+        [Fact]
+        public void ChangePasswordRefusesANewPasswordThatDiffersFromItsConfirmationOrNoSignedInUser()
         {
             var controller = Web.Controller<LoginController>("admin");
 
-            Assert.IsType<ChangePasswordViewModel>(((ViewResult)controller.ChangePassword()).Model);
-            Assert.IsType<ChangePasswordViewModel>(((ViewResult)controller.ChangePassword(new ChangePasswordViewModel())).Model);
+            Assert.Equal("A nova senha e a confirmação não conferem!", ((ChangePasswordViewModel)((ViewResult)controller.ChangePassword(new ChangePasswordViewModel { Password = "admin", NewPassword = "nova", ConfirmPassword = "outra" })).Model).Message);
+            Assert.Equal("Usuário não autenticado!", ((ChangePasswordViewModel)((ViewResult)Web.Controller<LoginController>().ChangePassword(new ChangePasswordViewModel { Password = "admin", NewPassword = "nova", ConfirmPassword = "nova" })).Model).Message);
+            Assert.Equal("admin", Web.Get<IUserApplication>().SignIn(new User { Login = "admin" }).Password);
         }
     }
 }

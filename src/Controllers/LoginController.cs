@@ -83,7 +83,27 @@ namespace CORE.BackOffice.UI.Controllers
         [HttpPost]
         public ActionResult ChangePassword(ChangePasswordViewModel changePasswordViewModel)
         {
-            return View(new ChangePasswordViewModel());
+            try
+            {
+                this._userApplication.ChangePassword(Session["Usuario"] as User, changePasswordViewModel.Password, changePasswordViewModel.NewPassword, changePasswordViewModel.ConfirmPassword);
+            }
+            catch (FaultException ex)
+            {
+                changePasswordViewModel.Status = StatusReturn.Warning;
+                changePasswordViewModel.Message = ex.Message.ToString();
+                return View(changePasswordViewModel);
+            }
+            catch (Exception ex)
+            {
+                changePasswordViewModel.Status = StatusReturn.Error;
+                changePasswordViewModel.Message = ex.Message.ToString();
+                return View(changePasswordViewModel);
+            }
+
+            changePasswordViewModel.Status = StatusReturn.Success;
+            changePasswordViewModel.Message = "Senha alterada!";
+
+            return View(changePasswordViewModel);
         }
 
         [HttpPost]

@@ -52,6 +52,7 @@ namespace CORE.BackOffice.UI.Controllers
         }
 
         [HttpPost]
+        [ValidateInput(false)]
         public JsonResult Create(PageViewModel page)
         {
             int result;
@@ -92,6 +93,7 @@ namespace CORE.BackOffice.UI.Controllers
         }
 
         [HttpPost]
+        [ValidateInput(false)]
         public JsonResult Edit(PageViewModel page)
         {
             try

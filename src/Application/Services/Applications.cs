@@ -16,6 +16,7 @@ namespace CORE.Application.Services
 
         public User SignIn(User user) { return userService.SignIn(user); }
         public void ResetPassword(string email) { userService.ResetPassword(email); }
+        public void ChangePassword(User user, string password, string newPassword, string confirmPassword) { userService.ChangePassword(user, password, newPassword, confirmPassword); }
     }
 
     public class FuncionarioApplication : ApplicationBase<Funcionario>, IFuncionarioApplication

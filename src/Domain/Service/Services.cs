@@ -51,6 +51,30 @@ namespace CORE.Domain.Service
                 client.Send(smtp.From, user.Email, "Nova senha", "Olá " + user.Name + ", sua nova senha é: " + user.Password);
             }
         }
+
+        /// <summary>
+        /// Troca a senha do usuário autenticado, se a senha atual confere e a nova é igual à confirmação.
+        /// </summary>
+        public void ChangePassword(User user, string password, string newPassword, string confirmPassword)
+        {
+            User stored = user == null ? null : repository.GetById(user.IdUser);
+
+            if (stored == null)
+            {
+                throw new FaultException("Usuário não autenticado!");
+            }
+            if (stored.Password != password)
+            {
+                throw new FaultException("Senha atual inválida!");
+            }
+            if (string.IsNullOrEmpty(newPassword) || newPassword != confirmPassword)
+            {
+                throw new FaultException("A nova senha e a confirmação não conferem!");
+            }
+
+            stored.Password = newPassword;
+            repository.Edit(stored);
+        }
     }
 
     public class FuncionarioService : ServiceBase<Funcionario>, IFuncionarioService

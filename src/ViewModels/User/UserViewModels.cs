@@ -14,5 +14,7 @@ namespace CORE.BackOffice.UI.ViewModels.User
         public string Password { get; set; }
         public string NewPassword { get; set; }
         public string ConfirmPassword { get; set; }
+        public StatusReturn Status { get; set; }
+        public string Message { get; set; }
     }
 }

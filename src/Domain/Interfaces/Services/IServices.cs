@@ -7,6 +7,7 @@ namespace CORE.Domain.Interfaces.Services
     {
         User SignIn(User user);
         void ResetPassword(string email);
+        void ChangePassword(User user, string password, string newPassword, string confirmPassword);
     }
 
     public interface IFuncionarioService : IServiceBase<Funcionario>
