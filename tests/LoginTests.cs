@@ -4,6 +4,7 @@ using CORE.BackOffice.UI.Models;
 using CORE.BackOffice.UI.ViewModels;
 using CORE.BackOffice.UI.ViewModels.User;
 using CORE.Domain.Entities;
+using Core.Security;
 using System.Configuration;
 using System.IO;
 using System.Linq;
@@ -24,6 +25,7 @@ namespace CORE.BackOffice.UI.Tests
 
             Assert.Equal("OK", Web.Json(result, "status"));
             Assert.Equal("admin", ((Domain.Entities.User)controller.Session["Usuario"]).Login);
+            Assert.NotEqual("admin", ((Domain.Entities.User)controller.Session["Usuario"]).Password);
         }
 
         [Fact]
@@ -52,7 +54,7 @@ namespace CORE.BackOffice.UI.Tests
         {
             var users = Web.Get<IUserApplication>();
             string login = Web.Unique();
-            users.Create(new User { Login = login, Password = "antiga", Name = login, Email = login + "@core.local", IdCompany = 1, IdProfile = 1 });
+            users.Create(new User { Login = login, Password = PasswordHash.Hash("antiga"), Name = login, Email = login + "@core.local", IdCompany = 1, IdProfile = 1 });
             var smtp = (SmtpSection)ConfigurationManager.GetSection("system.net/mailSettings/smtp");
             var folder = Directory.CreateDirectory(smtp.SpecifiedPickupDirectory.PickupDirectoryLocation);
             var before = folder.GetFiles().Select(f => f.Name).ToList();
@@ -61,12 +63,15 @@ namespace CORE.BackOffice.UI.Tests
 
             Assert.Equal("ResetPassword_Sucess", result.ViewName);
             Assert.Equal(StatusReturn.Success, ((ResetPasswordViewModel)result.Model).Status);
-            string password = users.SignIn(new User { Login = login }).Password;
-            Assert.NotEqual("antiga", password);
+            string stored = users.SignIn(new User { Login = login }).Password;
+            Assert.False(PasswordHash.Verify("antiga", stored));
             var mail = File.ReadAllText(Assert.Single(folder.GetFiles(), f => !before.Contains(f.Name)).FullName);
             Assert.Contains(login + "@core.local", mail);
-            string body = mail.Substring(mail.IndexOf("\r\n\r\n") + 4).Trim();
-            Assert.Contains(password, System.Text.Encoding.UTF8.GetString(System.Convert.FromBase64String(body)));
+            string body = System.Text.Encoding.UTF8.GetString(System.Convert.FromBase64String(mail.Substring(mail.IndexOf("\r\n\r\n") + 4).Trim()));
+            string password = body.Substring(body.LastIndexOf(' ') + 1);
+            Assert.Equal(8, password.Length);
+            Assert.NotEqual(password, stored);
+            Assert.True(PasswordHash.Verify(password, stored));
         }
 
         [Fact]
@@ -77,7 +82,7 @@ namespace CORE.BackOffice.UI.Tests
             Assert.Equal("", result.ViewName);
             Assert.Equal(StatusReturn.Warning, ((ResetPasswordViewModel)result.Model).Status);
             Assert.Equal(StatusReturn.Warning, ((ResetPasswordViewModel)((ViewResult)Web.Controller<LoginController>().ResetPassword(new ResetPasswordViewModel())).Model).Status);
-            Assert.Equal("admin", Web.Get<IUserApplication>().SignIn(new User { Login = "admin" }).Password);
+            Assert.True(PasswordHash.Verify("admin", Web.Get<IUserApplication>().SignIn(new User { Login = "admin" }).Password));
         }
 
         [Fact]
@@ -85,16 +90,17 @@ namespace CORE.BackOffice.UI.Tests
         {
             var users = Web.Get<IUserApplication>();
             string login = Web.Unique();
-            users.Create(new User { Login = login, Password = "antiga", Name = login, Email = login + "@core.local", IdCompany = 1, IdProfile = 1 });
+            users.Create(new User { Login = login, Password = PasswordHash.Hash("antiga"), Name = login, Email = login + "@core.local", IdCompany = 1, IdProfile = 1 });
             var controller = Web.Controller<LoginController>(login);
 
             Assert.IsType<ChangePasswordViewModel>(((ViewResult)controller.ChangePassword()).Model);
             var done = (ChangePasswordViewModel)((ViewResult)controller.ChangePassword(new ChangePasswordViewModel { Password = "antiga", NewPassword = "nova", ConfirmPassword = "nova" })).Model;
             Assert.Equal(StatusReturn.Success, done.Status);
-            Assert.Equal("nova", users.SignIn(new User { Login = login }).Password);
+            Assert.NotEqual("nova", users.SignIn(new User { Login = login }).Password);
+            Assert.Equal("OK", Web.Json(Web.Controller<LoginController>().Index(new LoginViewModel { UserName = login, Password = "nova" }), "status"));
             var refused = (ChangePasswordViewModel)((ViewResult)controller.ChangePassword(new ChangePasswordViewModel { Password = "antiga", NewPassword = "outra", ConfirmPassword = "outra" })).Model;
             Assert.Equal(StatusReturn.Warning, refused.Status);
-            Assert.Equal("nova", users.SignIn(new User { Login = login }).Password);
+            Assert.True(PasswordHash.Verify("nova", users.SignIn(new User { Login = login }).Password));
         }
 
         [Fact]
@@ -104,7 +110,7 @@ namespace CORE.BackOffice.UI.Tests
 
             Assert.Equal("A nova senha e a confirmação não conferem!", ((ChangePasswordViewModel)((ViewResult)controller.ChangePassword(new ChangePasswordViewModel { Password = "admin", NewPassword = "nova", ConfirmPassword = "outra" })).Model).Message);
             Assert.Equal("Usuário não autenticado!", ((ChangePasswordViewModel)((ViewResult)Web.Controller<LoginController>().ChangePassword(new ChangePasswordViewModel { Password = "admin", NewPassword = "nova", ConfirmPassword = "nova" })).Model).Message);
-            Assert.Equal("admin", Web.Get<IUserApplication>().SignIn(new User { Login = "admin" }).Password);
+            Assert.True(PasswordHash.Verify("admin", Web.Get<IUserApplication>().SignIn(new User { Login = "admin" }).Password));
         }
     }
 }

@@ -5,7 +5,7 @@ CREATE TABLE profile (idprofile serial PRIMARY KEY, name varchar(100) NOT NULL, 
 CREATE TABLE profilexform (id_profile_form serial PRIMARY KEY, id_profile int NOT NULL REFERENCES profile, id_form int NOT NULL REFERENCES form,
   flsearch boolean NOT NULL DEFAULT false, flcreate boolean NOT NULL DEFAULT false, flupdate boolean NOT NULL DEFAULT false, fldelete boolean NOT NULL DEFAULT false,
   create_user int, user_modified int);
-CREATE TABLE users (iduser serial PRIMARY KEY, login varchar(50) NOT NULL UNIQUE, password varchar(50) NOT NULL, name varchar(100) NOT NULL,
+CREATE TABLE users (iduser serial PRIMARY KEY, login varchar(50) NOT NULL UNIQUE, password varchar(100) NOT NULL, name varchar(100) NOT NULL,
   email varchar(100) UNIQUE, idcompany int NOT NULL, idprofile int NOT NULL REFERENCES profile);
 CREATE TABLE funcionario (idfuncionario serial PRIMARY KEY, nome varchar(100) NOT NULL, idcompany int NOT NULL, dataadmissao date NOT NULL);
 CREATE TABLE map (id_map serial PRIMARY KEY, description varchar(100) NOT NULL, id_parent int REFERENCES map, fl_active boolean NOT NULL DEFAULT false);
@@ -31,7 +31,8 @@ INSERT INTO form (idform, name, descricao) VALUES (1, 'User', 'Usuários'), (2, 
 ALTER SEQUENCE form_idform_seq RESTART WITH 16;
 INSERT INTO profile (name) VALUES ('Administrador');
 INSERT INTO profilexform (id_profile, id_form, flsearch, flcreate, flupdate, fldelete) SELECT 1, idform, true, true, true, true FROM form;
-INSERT INTO users (login, password, name, email, idcompany, idprofile) VALUES ('admin', 'admin', 'Administrador', 'admin@core.local', 1, 1);
+-- Senha "admin", gravada como hash (Core.Security.PasswordHash).
+INSERT INTO users (login, password, name, email, idcompany, idprofile) VALUES ('admin', 'krV+tb6eGSYZg0KmXk0F4uywoj/xYSHKke8QCadn7G5D9Ei/dr3L3hf8vNlFYfAB', 'Administrador', 'admin@core.local', 1, 1);
 INSERT INTO funcionario (nome, idcompany, dataadmissao) VALUES ('Ana Souza', 1, current_date - 40), ('Bruno Lima', 1, current_date - 400);
 INSERT INTO map (description, id_parent, fl_active) VALUES ('Site', NULL, true), ('Institucional', 1, true);
 INSERT INTO page (name_menu, url, content, id_map) VALUES ('Sobre', 'sobre', '<h2>Sobre nós</h2><p>Página institucional.</p>', 2);

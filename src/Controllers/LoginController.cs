@@ -39,7 +39,7 @@ namespace CORE.BackOffice.UI.Controllers
 
                 if (userReturn != null)
                 {
-                    if (userReturn.Password.Equals(login.Password))
+                    if (PasswordHash.Verify(login.Password, userReturn.Password))
                     {
                         this.Autenticar(userReturn);
                         return Json(new { status = "OK", urlReturn = Url.Action("Index", "Home")  }, JsonRequestBehavior.AllowGet);

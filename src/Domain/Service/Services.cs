@@ -1,6 +1,7 @@
 using CORE.Domain.Entities;
 using CORE.Domain.Interfaces.Repositories;
 using CORE.Domain.Interfaces.Services;
+using Core.Security;
 using System;
 using System.Collections.Generic;
 using System.Configuration;
@@ -27,7 +28,7 @@ namespace CORE.Domain.Service
         }
 
         /// <summary>
-        /// Gera uma nova senha para o usuário do e-mail, grava e envia por e-mail (configuração SMTP do Web.config).
+        /// Gera uma nova senha para o usuário do e-mail, grava o hash e envia a senha por e-mail (configuração SMTP do Web.config).
         /// </summary>
         public void ResetPassword(string email)
         {
@@ -38,7 +39,8 @@ namespace CORE.Domain.Service
                 throw new FaultException("E-mail não cadastrado!");
             }
 
-            user.Password = Guid.NewGuid().ToString("N").Substring(0, 8);
+            string password = Guid.NewGuid().ToString("N").Substring(0, 8);
+            user.Password = PasswordHash.Hash(password);
             repository.Edit(user);
 
             var smtp = (SmtpSection)ConfigurationManager.GetSection("system.net/mailSettings/smtp");
@@ -48,7 +50,7 @@ namespace CORE.Domain.Service
                 {
                     client.PickupDirectoryLocation = Directory.CreateDirectory(smtp.SpecifiedPickupDirectory.PickupDirectoryLocation).FullName;
                 }
-                client.Send(smtp.From, user.Email, "Nova senha", "Olá " + user.Name + ", sua nova senha é: " + user.Password);
+                client.Send(smtp.From, user.Email, "Nova senha", "Olá " + user.Name + ", sua nova senha é: " + password);
             }
         }
 
@@ -63,7 +65,7 @@ namespace CORE.Domain.Service
             {
                 throw new FaultException("Usuário não autenticado!");
             }
-            if (stored.Password != password)
+            if (!PasswordHash.Verify(password, stored.Password))
             {
                 throw new FaultException("Senha atual inválida!");
             }
@@ -72,7 +74,7 @@ namespace CORE.Domain.Service
                 throw new FaultException("A nova senha e a confirmação não conferem!");
             }
 
-            stored.Password = newPassword;
+            stored.Password = PasswordHash.Hash(newPassword);
             repository.Edit(stored);
         }
     }
