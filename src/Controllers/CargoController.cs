@@ -82,9 +82,9 @@ namespace CORE.BackOffice.UI.Controllers
             {
                 cargoViewModel = Mapper.Map<Cargo, CargoViewModel>(_cargoApplication.GetById(Id));
             }
-            catch (Exception)
+            catch (Exception e)
             {
-                
+                return PartialView("~/Views/Shared/_Error.cshtml", e.Message);
             }
             return View(cargoViewModel);
         }

@@ -90,14 +90,14 @@ namespace CORE.BackOffice.UI.Controllers
         public ActionResult Edit(int Id)
         {
             ComputerViewModel result = new ComputerViewModel();
-            // A failed lookup is swallowed, and the edit page then opens with an empty
-            // ComputerViewModel.
+            // A failed lookup shows its error message instead of the edit page.
             try
             {
                 result = Mapper.Map<Computer, ComputerViewModel>(this._computerApplication.GetById(Id));
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                return PartialView("~/Views/Shared/_Error.cshtml", ex.Message);
             }
             return View(result);
         }

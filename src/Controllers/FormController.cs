@@ -95,14 +95,14 @@ namespace CORE.BackOffice.UI.Controllers
         public ActionResult Edit(int Id)
         {
             FormViewModel result = new FormViewModel();
-            // If the record cannot be loaded, the error is swallowed and the edit view opens with
-            // an empty FormViewModel instead of failing.
+            // If the record cannot be loaded, the error message is shown instead of the edit view.
             try
             {
                 result = Mapper.Map<Form, FormViewModel>(this._formApplication.GetById(Id));
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                return PartialView("~/Views/Shared/_Error.cshtml", ex.Message);
             }
             return View(result);
         }

@@ -90,14 +90,14 @@ namespace CORE.BackOffice.UI.Controllers
         public ActionResult Edit(int Id)
         {
             LojaViewModel result = new LojaViewModel();
-            // Errors while loading are swallowed, and the edit view then shows an empty
-            // LojaViewModel.
+            // Errors while loading are shown instead of the edit view.
             try
             {
                 result = Mapper.Map<Loja, LojaViewModel>(this._lojaApplication.GetById(Id));
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                return PartialView("~/Views/Shared/_Error.cshtml", ex.Message);
             }
             return View(result);
         }

@@ -1,6 +1,7 @@
 using CORE.Application.Interfaces;
 using CORE.BackOffice.UI.Models;
 using CORE.BackOffice.UI.ViewModels.Map;
+using CORE.CrossCutting;
 using CORE.Domain.Entities;
 using System;
 using System.Collections.Generic;
@@ -40,7 +41,7 @@ namespace CORE.BackOffice.UI.Controllers
         {           
             _mapApplication.Create(new MAP { DESCRIPTION = map.DESCRIPTION , ID_PARENT = map.ID_PARENT });
 
-            return Json(new { status = StatusReturn.Warning.ToString(), description = "Página", message =""  });
+            return Json(new { status = StatusReturn.Success.ToString(), description = "Página", message = Messages.CreateSuccess });
         }
 
         [HttpPost]
@@ -48,7 +49,7 @@ namespace CORE.BackOffice.UI.Controllers
         {
             _mapApplication.Edit(new MAP { ID_MAP = map.ID_MAP, DESCRIPTION = map.DESCRIPTION, ID_PARENT = map.ID_PARENT, FL_ACTIVE=true });
 
-            return Json(new { status = StatusReturn.Warning.ToString(), description = "Página", message = "" });
+            return Json(new { status = StatusReturn.Success.ToString(), description = "Página", message = Messages.EditSuccess });
         }
 
         [HttpGet]
@@ -78,7 +79,7 @@ namespace CORE.BackOffice.UI.Controllers
             page.ID_MAP = map.IdPath;
             _pageApplication.Edit(page);
 
-            return Json(new { status = StatusReturn.Warning.ToString(), description = "Página", message = "" });
+            return Json(new { status = StatusReturn.Success.ToString(), description = "Página", message = Messages.EditSuccess });
         }
     }
 

@@ -85,9 +85,9 @@ namespace CORE.BackOffice.UI.Controllers
             {
                 pageViewModel = Mapper.Map<PAGE, PageViewModel>(_pageApplication.GetPageById(Id));
             }
-            catch (Exception)
+            catch (Exception e)
             {
-                
+                return PartialView("~/Views/Shared/_Error.cshtml", e.Message);
             }
             return View(pageViewModel);
         }

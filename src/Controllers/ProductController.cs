@@ -97,8 +97,8 @@ namespace CORE.BackOffice.UI.Controllers
             ProductViewModel _ProductViewModel = new ProductViewModel();
             try
             {
-                // If the product is missing or mapping fails, the empty catch below lets an empty
-                // model render, with no drop-downs filled in.
+                // If the product is missing or mapping fails, the catch below shows the error
+                // instead of an empty form.
                 _ProductViewModel = Mapper.Map<Product, ProductViewModel>(_productApplication.GetById(Id));
                 // The drop-downs get the stored type and customer ids so the current values appear
                 // selected.
@@ -106,10 +106,9 @@ namespace CORE.BackOffice.UI.Controllers
                 _ProductViewModel.Customer = DDLCustomer(_ProductViewModel.IdCustomer, false);
 
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-
-
+                return PartialView("~/Views/Shared/_Error.cshtml", ex.Message);
             }
 
             return View(_ProductViewModel);

@@ -98,15 +98,13 @@ namespace CORE.BackOffice.UI.Controllers
             ProductTypeViewModel _ProductTypeViewModel = new ProductTypeViewModel();
             try
             {
-                // If lookup or mapping throws, the exception is swallowed and the empty view model
-                // created above is rendered instead.
+                // If lookup or mapping throws, the error message is shown instead of the form.
                 _ProductTypeViewModel = Mapper.Map<ProductType, ProductTypeViewModel>(_productTypeApplication.GetById(Id));
 
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-
-
+                return PartialView("~/Views/Shared/_Error.cshtml", ex.Message);
             }
 
             return View(_ProductTypeViewModel);

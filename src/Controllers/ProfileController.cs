@@ -85,14 +85,14 @@ namespace CORE.BackOffice.UI.Controllers
         public ActionResult Edit(int Id)
         {            
             var profile = new ProfileViewModel();
-            // If loading fails, the screen opens with an empty model instead of an error page, so
-            // a bad Id gives a blank form.
+            // If loading fails, the error message is shown instead of a blank form.
             try
             {
                 profile = Mapper.Map<Profile, ProfileViewModel>(_profileApplication.GetById(Id));
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                return PartialView("~/Views/Shared/_Error.cshtml", ex.Message);
             }
             return View(profile);
         }
