@@ -202,14 +202,12 @@ namespace CORE.BackOffice.UI.Controllers
 
         public static byte[] PdfSharpConvert(String html)
         {
-            byte[] pdf = null;
             using (MemoryStream ms = new MemoryStream())
             {
                 var pdfDoc = PdfGenerator.GeneratePdf(html, PdfSharp.PageSize.A4, 20);
                 pdfDoc.Save(ms);
-                pdf = ms.ToArray();
+                return ms.ToArray();
             }
-            return pdf;
         }
 
         public string RenderRazorViewToString(string viewName, object model)

@@ -39,7 +39,7 @@ namespace CORE.BackOffice.UI.Controllers
             }
             catch (Exception e)
             {
-                return PartialView("~/Views/Shared/_Error.cshtml", (e.Message));
+                return PartialView("~/Views/Shared/_Error.cshtml", e.Message);
             }
         }
 
@@ -52,25 +52,20 @@ namespace CORE.BackOffice.UI.Controllers
         [HttpPost]
         public JsonResult Create(CargoViewModel Cargo)
         {
-            int result;
-
             try
             {
                 Cargo.CreateUser = this.idUserCurrent;
-                result = this._cargoApplication.Create(Mapper.Map<CargoViewModel, Cargo>(Cargo));
+                this._cargoApplication.Create(Mapper.Map<CargoViewModel, Cargo>(Cargo));
 
-                StatusReturn status = StatusReturn.Success;
-                return Json(new { status = status.ToString(), description = "Cargo", message = Messages.CreateSuccess });
+                return Json(new { status = StatusReturn.Success.ToString(), description = "Cargo", message = Messages.CreateSuccess });
             }
             catch (FaultException ex)
             {
-                StatusReturn status = StatusReturn.Warning;
-                return Json(new { status = status.ToString(), description = "Cargo", message = ex.Message });
+                return Json(new { status = StatusReturn.Warning.ToString(), description = "Cargo", message = ex.Message });
             }
             catch (Exception ex)
             {
-                StatusReturn status = StatusReturn.Error;
-                return Json(new { status = status.ToString(), description = "Cargo", message = ex.Message });
+                return Json(new { status = StatusReturn.Error.ToString(), description = "Cargo", message = ex.Message });
             }
         }
 
@@ -97,18 +92,15 @@ namespace CORE.BackOffice.UI.Controllers
                 Cargo.UserModified = idUserCurrent;           
                 this._cargoApplication.Edit(Mapper.Map<CargoViewModel, Cargo>(Cargo));
 
-                StatusReturn status = StatusReturn.Success;
-                return Json(new { status = status.ToString(), description = "Cargo", message = Messages.EditSuccess });
+                return Json(new { status = StatusReturn.Success.ToString(), description = "Cargo", message = Messages.EditSuccess });
             }
             catch (FaultException ex)
             {
-                StatusReturn status = StatusReturn.Warning;
-                return Json(new { status = status.ToString(), description = "Cargo", message = ex.Message });
+                return Json(new { status = StatusReturn.Warning.ToString(), description = "Cargo", message = ex.Message });
             }
             catch (Exception ex)
             {
-                StatusReturn status = StatusReturn.Error;
-                return Json(new { status = status.ToString(), description = "Cargo" , message = ex.Message });
+                return Json(new { status = StatusReturn.Error.ToString(), description = "Cargo" , message = ex.Message });
             }
         }
 
@@ -119,18 +111,15 @@ namespace CORE.BackOffice.UI.Controllers
             {
                 this._cargoApplication.Delete(id);
 
-                StatusReturn status = StatusReturn.Success;
-                return Json(new { status = status.ToString(), description = "Cargo", message = Messages.DeleteSuccess });
+                return Json(new { status = StatusReturn.Success.ToString(), description = "Cargo", message = Messages.DeleteSuccess });
             }
             catch (FaultException ex)
             {
-                StatusReturn status = StatusReturn.Warning;
-                return Json(new { status = status.ToString(), description = "Cargo", message = ex.Message });
+                return Json(new { status = StatusReturn.Warning.ToString(), description = "Cargo", message = ex.Message });
             }
             catch (Exception ex)
             {
-                StatusReturn status = StatusReturn.Error;
-                return Json(new { status = status.ToString(), description = "Cargo", message = ex.Message });
+                return Json(new { status = StatusReturn.Error.ToString(), description = "Cargo", message = ex.Message });
             }
         }
 
@@ -144,7 +133,7 @@ namespace CORE.BackOffice.UI.Controllers
             switch (CargoViewModel.TYPE_EXPORT)
             {
                 case "PDF":
-                    var ctx = RenderRazorViewToString("Export", result); ;
+                    var ctx = RenderRazorViewToString("Export", result);
                     var pdfBytes = PdfSharpConvert(ctx);
                     var fileResult = new FileContentResult(pdfBytes, "application/pdf");
                     fileResult.FileDownloadName = "Export.pdf";

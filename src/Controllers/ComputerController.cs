@@ -72,7 +72,7 @@ namespace CORE.BackOffice.UI.Controllers
                 // posted value.
                 Computer.CREATE_USER = idUserCurrent;
 
-                var id = this._computerApplication.Create(Mapper.Map<ComputerViewModel, Computer>(Computer));
+                this._computerApplication.Create(Mapper.Map<ComputerViewModel, Computer>(Computer));
 
                 return Json(new { Result = StatusReturn.Success.ToString(), Title = "Computador", InfoReturn = Messages.CreateSuccess });
             }

@@ -92,19 +92,16 @@ namespace CORE.BackOffice.UI.Controllers
             {
                 ComputerProduct.CREATE_USER = idUserCurrent;
                 // The new id is ignored; the client only receives the JSON status.
-                int id = _ComputerXProductApplication.Create(Mapper.Map<ComputerProductViewModel, ComputerXProduct>(ComputerProduct));
-                StatusReturn _status = StatusReturn.Success;
-                return Json(new { status = _status.ToString(), title = "Produto x CPU", msg = Messages.CreateSuccess });
+                _ComputerXProductApplication.Create(Mapper.Map<ComputerProductViewModel, ComputerXProduct>(ComputerProduct));
+                return Json(new { status = StatusReturn.Success.ToString(), title = "Produto x CPU", msg = Messages.CreateSuccess });
             }
             catch (System.ServiceModel.FaultException ex)
             {
-                StatusReturn _status = StatusReturn.Warning;
-                return Json(new { status = _status.ToString(), title = "Produto x CPU", msg = ex.Message });
+                return Json(new { status = StatusReturn.Warning.ToString(), title = "Produto x CPU", msg = ex.Message });
             }
             catch (Exception ex)
             {
-                StatusReturn _status = StatusReturn.Error;
-                return Json(new { status = _status.ToString(), title = "Produto x CPU", msg = ex.Message });
+                return Json(new { status = StatusReturn.Error.ToString(), title = "Produto x CPU", msg = ex.Message });
             }
         }
         #endregion
@@ -139,18 +136,15 @@ namespace CORE.BackOffice.UI.Controllers
                 // The modifying user is set from the session, not from the posted form.
                 ComputerProduct.USER_MODIFIED = idUserCurrent;
                 _ComputerXProductApplication.Edit(Mapper.Map<ComputerProductViewModel, ComputerXProduct>(ComputerProduct));
-                StatusReturn _status = StatusReturn.Success;
-                return Json(new { status = _status.ToString(), title = "Produto x CPU", msg = Messages.EditSuccess });
+                return Json(new { status = StatusReturn.Success.ToString(), title = "Produto x CPU", msg = Messages.EditSuccess });
             }
             catch (System.ServiceModel.FaultException ex)
             {
-                StatusReturn _status = StatusReturn.Warning;
-                return Json(new { status = _status.ToString(), title = "Produto x CPU", msg = ex.Message });
+                return Json(new { status = StatusReturn.Warning.ToString(), title = "Produto x CPU", msg = ex.Message });
             }
             catch (Exception ex)
             {
-                StatusReturn _status = StatusReturn.Error;
-                return Json(new { status = _status.ToString(), title = "Produto x CPU", msg = ex.Message });
+                return Json(new { status = StatusReturn.Error.ToString(), title = "Produto x CPU", msg = ex.Message });
             }
 
         }
@@ -165,19 +159,16 @@ namespace CORE.BackOffice.UI.Controllers
                 // Delete reports results the same way as create and edit: Success, Warning for a
                 // service fault, Error otherwise.
                 _ComputerXProductApplication.Delete(id);
-                StatusReturn _status = StatusReturn.Success;
-                return Json(new { status = _status.ToString(), title = "Produto x CPU", msg = Messages.DeleteSuccess });
+                return Json(new { status = StatusReturn.Success.ToString(), title = "Produto x CPU", msg = Messages.DeleteSuccess });
 
             }
             catch (System.ServiceModel.FaultException ex)
             {
-                StatusReturn _status = StatusReturn.Warning;
-                return Json(new { status = _status.ToString(), title = "Produto x CPU", msg = ex.Message });
+                return Json(new { status = StatusReturn.Warning.ToString(), title = "Produto x CPU", msg = ex.Message });
             }
             catch (Exception ex)
             {
-                StatusReturn _status = StatusReturn.Error;
-                return Json(new { status = _status.ToString(), title = "Produto x CPU", msg = ex.Message });
+                return Json(new { status = StatusReturn.Error.ToString(), title = "Produto x CPU", msg = ex.Message });
 
             }
         }

@@ -70,19 +70,16 @@ namespace CORE.BackOffice.UI.Controllers
             {                
                 // The creator id comes from the session, so a posted value is overwritten.
                 CustomerProduct.CREATE_USER = idUserCurrent;
-                var returnCreate = _CustomerXProductApplication.Create(Mapper.Map<CustomerProductViewModel, CustomerXProduct>(CustomerProduct));
-                StatusReturn statusReturn = StatusReturn.Success;
-                return Json(new { status = statusReturn.ToString(), table = "Cliente x Produto", msg = Messages.CreateSuccess });
+                _CustomerXProductApplication.Create(Mapper.Map<CustomerProductViewModel, CustomerXProduct>(CustomerProduct));
+                return Json(new { status = StatusReturn.Success.ToString(), table = "Cliente x Produto", msg = Messages.CreateSuccess });
             }
             catch (FaultException fex)
             {
-                StatusReturn statusReturn = StatusReturn.Warning;
-                return Json(new { status = statusReturn.ToString(), table = "Cliente x Produto", msg = fex.Message });
+                return Json(new { status = StatusReturn.Warning.ToString(), table = "Cliente x Produto", msg = fex.Message });
             }
             catch (Exception ex)
             {
-                StatusReturn statusReturn = StatusReturn.Error;
-                return Json(new { status = statusReturn.ToString(), table = "Cliente x Produto", msg = ex.Message });
+                return Json(new { status = StatusReturn.Error.ToString(), table = "Cliente x Produto", msg = ex.Message });
             }
         }
 
@@ -107,18 +104,15 @@ namespace CORE.BackOffice.UI.Controllers
                 // saved.
                 CustomerProduct.USER_MODIFIED = idUserCurrent;
                 _CustomerXProductApplication.Edit(Mapper.Map<CustomerProductViewModel, CustomerXProduct>(CustomerProduct));
-                StatusReturn statusReturn = StatusReturn.Success;
-                return Json(new { status = statusReturn.ToString(), table = "Cliente x Produto", msg = Messages.EditSuccess });
+                return Json(new { status = StatusReturn.Success.ToString(), table = "Cliente x Produto", msg = Messages.EditSuccess });
             }
             catch (FaultException fex)
             {
-                StatusReturn statusReturn = StatusReturn.Warning;
-                return Json(new { status = statusReturn.ToString(), table = "Cliente x Produto", msg = fex.Message });
+                return Json(new { status = StatusReturn.Warning.ToString(), table = "Cliente x Produto", msg = fex.Message });
             }
             catch (Exception ex)
             {
-                StatusReturn statusReturn = StatusReturn.Error;
-                return Json(new { status = statusReturn.ToString(), table = "Cliente x Produto", msg = ex.Message });
+                return Json(new { status = StatusReturn.Error.ToString(), table = "Cliente x Produto", msg = ex.Message });
             }
         }
 
@@ -128,18 +122,15 @@ namespace CORE.BackOffice.UI.Controllers
             try
             {
                 _CustomerXProductApplication.Delete(id);
-                StatusReturn statusReturn = StatusReturn.Success;
-                return Json(new { status = statusReturn.ToString(), table = "Cliente x Produto", msg = Messages.DeleteSuccess });
+                return Json(new { status = StatusReturn.Success.ToString(), table = "Cliente x Produto", msg = Messages.DeleteSuccess });
             }
             catch (FaultException fex)
             {
-                StatusReturn statusReturn = StatusReturn.Warning;
-                return Json(new { status = statusReturn.ToString(), table = "Cliente x Produto", msg = fex.Message });
+                return Json(new { status = StatusReturn.Warning.ToString(), table = "Cliente x Produto", msg = fex.Message });
             }
             catch (Exception ex)
             {
-                StatusReturn statusReturn = StatusReturn.Error;
-                return Json(new { status = statusReturn.ToString(), table = "Cliente x Produto", msg = ex.Message });
+                return Json(new { status = StatusReturn.Error.ToString(), table = "Cliente x Produto", msg = ex.Message });
             }
         }
     }

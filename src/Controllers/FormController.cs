@@ -77,7 +77,7 @@ namespace CORE.BackOffice.UI.Controllers
                 // the client is overwritten.
                 form.CREATE_USER = idUserCurrent;
 
-                var id = this._formApplication.Create(Mapper.Map<FormViewModel, Form>(form));
+                this._formApplication.Create(Mapper.Map<FormViewModel, Form>(form));
 
                 return Json(new { Result = StatusReturn.Success.ToString(), Title = "Tela", InfoReturn = Messages.CreateSuccess });
             }
@@ -159,9 +159,7 @@ namespace CORE.BackOffice.UI.Controllers
 
             var result = Mapper.Map<List<Form>, List<FormViewModel>>(resultService);
 
-            string exportType = formViewModel.TYPE_EXPORT;
-
-            switch (exportType)
+            switch (formViewModel.TYPE_EXPORT)
             {
                 case "PDF":
                     // Renders the "Export" Razor view to HTML, then converts that HTML to PDF

@@ -90,13 +90,13 @@ namespace CORE.BackOffice.UI.Controllers
             catch (FaultException ex)
             {
                 changePasswordViewModel.Status = StatusReturn.Warning;
-                changePasswordViewModel.Message = ex.Message.ToString();
+                changePasswordViewModel.Message = ex.Message;
                 return View(changePasswordViewModel);
             }
             catch (Exception ex)
             {
                 changePasswordViewModel.Status = StatusReturn.Error;
-                changePasswordViewModel.Message = ex.Message.ToString();
+                changePasswordViewModel.Message = ex.Message;
                 return View(changePasswordViewModel);
             }
 
@@ -116,13 +116,13 @@ namespace CORE.BackOffice.UI.Controllers
             catch (FaultException ex)
             {
                 pass.Status = StatusReturn.Warning;
-                pass.Message = ex.Message.ToString();
+                pass.Message = ex.Message;
                 return View(pass);
             }
             catch (Exception ex)
             {
                 pass.Status = StatusReturn.Error;
-                pass.Message = ex.Message.ToString();
+                pass.Message = ex.Message;
                 return View(pass);
             }
 

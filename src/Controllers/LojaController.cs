@@ -72,7 +72,7 @@ namespace CORE.BackOffice.UI.Controllers
                 // the request.
                 Loja.CreateUser = idUserCurrent;
 
-                var id = this._lojaApplication.Create(Mapper.Map<LojaViewModel, Loja>(Loja));
+                this._lojaApplication.Create(Mapper.Map<LojaViewModel, Loja>(Loja));
 
                 return Json(new { Result = StatusReturn.Success.ToString(), Title = "Loja", InfoReturn = Messages.CreateSuccess });
             }
@@ -153,9 +153,7 @@ namespace CORE.BackOffice.UI.Controllers
 
             var result = Mapper.Map<List<Loja>, List<LojaViewModel>>(resultService);
 
-            string exportType = LojaViewModel.TYPE_EXPORT;
-
-            switch (exportType)
+            switch (LojaViewModel.TYPE_EXPORT)
             {
                 case "PDF":
                     // The "Export" Razor view is rendered to an HTML string, and that string is

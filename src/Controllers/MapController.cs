@@ -61,13 +61,12 @@ namespace CORE.BackOffice.UI.Controllers
                 c.DDLPage =  DDLPage(-1,true);
 
                 c.Pages = _pageApplication.GetPageByIdMap(Convert.ToInt32(Id));
-                int count = c.Pages.Count();
 
                 return PartialView("_ListMap", c);
             }
             catch (Exception e)
             {
-                return PartialView("~/Views/Shared/_Error.cshtml", (e.Message));
+                return PartialView("~/Views/Shared/_Error.cshtml", e.Message);
             }
         }
 

@@ -41,7 +41,7 @@ namespace CORE.BackOffice.UI.Controllers
             }
             catch (Exception e)
             {
-                return PartialView("~/Views/Shared/_Error.cshtml", (e.Message));
+                return PartialView("~/Views/Shared/_Error.cshtml", e.Message);
             }
         }
 
@@ -55,25 +55,20 @@ namespace CORE.BackOffice.UI.Controllers
         [ValidateInput(false)]
         public JsonResult Create(PageViewModel page)
         {
-            int result;
-
             try
             {
                 page.CREATE_USER = this.idUserCurrent;
-                result = _pageApplication.Create(Mapper.Map<PageViewModel, PAGE>(page));
+                _pageApplication.Create(Mapper.Map<PageViewModel, PAGE>(page));
 
-                StatusReturn status = StatusReturn.Success;
-                return Json(new { status = status.ToString(), description = "Página", message = Messages.CreateSuccess });
+                return Json(new { status = StatusReturn.Success.ToString(), description = "Página", message = Messages.CreateSuccess });
             }
             catch (FaultException ex)
             {
-                StatusReturn status = StatusReturn.Warning;
-                return Json(new { status = status.ToString(), description = "Página", message = ex.Message });
+                return Json(new { status = StatusReturn.Warning.ToString(), description = "Página", message = ex.Message });
             }
             catch (Exception ex)
             {
-                StatusReturn status = StatusReturn.Error;
-                return Json(new { status = status.ToString(), description = "Página", message = ex.Message });
+                return Json(new { status = StatusReturn.Error.ToString(), description = "Página", message = ex.Message });
             }
         }
 
@@ -101,18 +96,15 @@ namespace CORE.BackOffice.UI.Controllers
                 page.USER_MODIFIED = idUserCurrent;           
                 _pageApplication.Edit(Mapper.Map<PageViewModel, PAGE>(page));
 
-                StatusReturn status = StatusReturn.Success;
-                return Json(new { status = status.ToString(), description = "Página", message = Messages.EditSuccess });
+                return Json(new { status = StatusReturn.Success.ToString(), description = "Página", message = Messages.EditSuccess });
             }
             catch (FaultException ex)
             {
-                StatusReturn status = StatusReturn.Warning;
-                return Json(new { status = status.ToString(), description = "Página", message = ex.Message });
+                return Json(new { status = StatusReturn.Warning.ToString(), description = "Página", message = ex.Message });
             }
             catch (Exception ex)
             {
-                StatusReturn status = StatusReturn.Error;
-                return Json(new { status = status.ToString(), description = "Página" , message = ex.Message });
+                return Json(new { status = StatusReturn.Error.ToString(), description = "Página" , message = ex.Message });
             }
         }
 

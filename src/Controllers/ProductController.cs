@@ -33,7 +33,7 @@ namespace CORE.BackOffice.UI.Controllers
             {
                 // The filter model is mapped to a Product entity that acts as the query criteria
                 // for the application layer.
-                List<CORE.Domain.Entities.Product> products = _productApplication.Get(Mapper.Map<ProductFilterViewModel, Product>(ProductViewModel));
+                List<Product> products = _productApplication.Get(Mapper.Map<ProductFilterViewModel, Product>(ProductViewModel));
                 List<ProductViewModel> productsView = Mapper.Map<List<Product>, List<ProductViewModel>>(products);
 
                 // With no rows, the shared "not found" partial is returned instead of the list
@@ -73,19 +73,16 @@ namespace CORE.BackOffice.UI.Controllers
                 Product.CREATE_USER = idUserCurrent;
                 // The new id is ignored; the JSON reply carries only the status, title and
                 // message.
-                int id = _productApplication.Create(Mapper.Map<ProductViewModel, Product>(Product));
-                StatusReturn _status = StatusReturn.Success;
-                return Json(new { status = _status.ToString(), title = "Produto", msg = Messages.CreateSuccess });
+                _productApplication.Create(Mapper.Map<ProductViewModel, Product>(Product));
+                return Json(new { status = StatusReturn.Success.ToString(), title = "Produto", msg = Messages.CreateSuccess });
             }
             catch (System.ServiceModel.FaultException ex)
             {
-                StatusReturn _status = StatusReturn.Warning;
-                return Json(new { status = _status.ToString(), title = "Produto", msg = ex.Message });
+                return Json(new { status = StatusReturn.Warning.ToString(), title = "Produto", msg = ex.Message });
             }
             catch (Exception ex)
             {
-                StatusReturn _status = StatusReturn.Error;
-                return Json(new { status = _status.ToString(), title = "Produto", msg = ex.Message });
+                return Json(new { status = StatusReturn.Error.ToString(), title = "Produto", msg = ex.Message });
             }
         }
         #endregion Cadastro
@@ -123,18 +120,15 @@ namespace CORE.BackOffice.UI.Controllers
                 // value.
                 Product.USER_MODIFIED = idUserCurrent;
                 _productApplication.Edit(Mapper.Map<ProductViewModel, Product>(Product));
-                StatusReturn _status = StatusReturn.Success;
-                return Json(new { status = _status.ToString(), title = "Produto", msg = Messages.EditSuccess });
+                return Json(new { status = StatusReturn.Success.ToString(), title = "Produto", msg = Messages.EditSuccess });
             }
             catch (System.ServiceModel.FaultException ex)
             {
-                StatusReturn _status = StatusReturn.Warning;
-                return Json(new { status = _status.ToString(), title = "Produto", msg = ex.Message });
+                return Json(new { status = StatusReturn.Warning.ToString(), title = "Produto", msg = ex.Message });
             }
             catch (Exception ex)
             {
-                StatusReturn _status = StatusReturn.Error;
-                return Json(new { status = _status.ToString(), title = "Produto", msg = ex.Message });
+                return Json(new { status = StatusReturn.Error.ToString(), title = "Produto", msg = ex.Message });
             }
 
         }
@@ -147,19 +141,16 @@ namespace CORE.BackOffice.UI.Controllers
             try
             {
                 _productApplication.Delete(id);
-                StatusReturn _status = StatusReturn.Success;
-                return Json(new { status = _status.ToString(), title = "Produto", msg = Messages.DeleteSuccess });
+                return Json(new { status = StatusReturn.Success.ToString(), title = "Produto", msg = Messages.DeleteSuccess });
 
             }
             catch (System.ServiceModel.FaultException ex)
             {
-                StatusReturn _status = StatusReturn.Warning;
-                return Json(new { status = _status.ToString(), title = "Produto", msg = ex.Message });
+                return Json(new { status = StatusReturn.Warning.ToString(), title = "Produto", msg = ex.Message });
             }
             catch (Exception ex)
             {
-                StatusReturn _status = StatusReturn.Error;
-                return Json(new { status = _status.ToString(), title = "Produto", msg = ex.Message });
+                return Json(new { status = StatusReturn.Error.ToString(), title = "Produto", msg = ex.Message });
 
             }
         }
@@ -174,9 +165,7 @@ namespace CORE.BackOffice.UI.Controllers
             // instead of a status message.
             List<Product> products = _productApplication.Get(Mapper.Map<ProductFilterViewModel, Product>(ProductViewModel));
             List<ProductViewModel> productsView = Mapper.Map<List<Product>, List<ProductViewModel>>(products);
-            var tipoExport = ProductViewModel.TYPE_EXPORT;
-
-            switch (tipoExport)
+            switch (ProductViewModel.TYPE_EXPORT)
             {
                 case "PDF":
                     {

@@ -74,19 +74,16 @@ namespace CORE.BackOffice.UI.Controllers
                 // value posted by the form.
                 ProductType.CREATE_USER = idUserCurrent;
                 // The returned id is not used; the client only receives the status message.
-                int id = _productTypeApplication.Create(Mapper.Map<ProductTypeViewModel, ProductType>(ProductType));
-                StatusReturn _status = StatusReturn.Success;
-                return Json(new { status = _status.ToString(), title = "Tipo Produto", msg = Messages.CreateSuccess });
+                _productTypeApplication.Create(Mapper.Map<ProductTypeViewModel, ProductType>(ProductType));
+                return Json(new { status = StatusReturn.Success.ToString(), title = "Tipo Produto", msg = Messages.CreateSuccess });
             }
             catch (System.ServiceModel.FaultException ex)
             {
-                StatusReturn _status = StatusReturn.Warning;
-                return Json(new { status = _status.ToString(), title = "Tipo Produto", msg = ex.Message });
+                return Json(new { status = StatusReturn.Warning.ToString(), title = "Tipo Produto", msg = ex.Message });
             }
             catch (Exception ex)
             {
-                StatusReturn _status = StatusReturn.Error;
-                return Json(new { status = _status.ToString(), title = "Tipo Produto", msg = ex.Message });
+                return Json(new { status = StatusReturn.Error.ToString(), title = "Tipo Produto", msg = ex.Message });
             }
         }
         #endregion
@@ -118,18 +115,15 @@ namespace CORE.BackOffice.UI.Controllers
                 // The modifying user comes from the session, not from the posted form.
                 ProductType.USER_MODIFIED = idUserCurrent;
                 _productTypeApplication.Edit(Mapper.Map<ProductTypeViewModel, ProductType>(ProductType));
-                StatusReturn _status = StatusReturn.Success;
-                return Json(new { status = _status.ToString(), title = "Tipo Produto", msg = Messages.EditSuccess });
+                return Json(new { status = StatusReturn.Success.ToString(), title = "Tipo Produto", msg = Messages.EditSuccess });
             }
             catch (System.ServiceModel.FaultException ex)
             {
-                StatusReturn _status = StatusReturn.Warning;
-                return Json(new { status = _status.ToString(), title = "Tipo Produto", msg = ex.Message });
+                return Json(new { status = StatusReturn.Warning.ToString(), title = "Tipo Produto", msg = ex.Message });
             }
             catch (Exception ex)
             {
-                StatusReturn _status = StatusReturn.Error;
-                return Json(new { status = _status.ToString(), title = "Tipo Produto", msg = ex.Message });
+                return Json(new { status = StatusReturn.Error.ToString(), title = "Tipo Produto", msg = ex.Message });
             }
 
         }
@@ -144,19 +138,16 @@ namespace CORE.BackOffice.UI.Controllers
                 // Delete uses the same status scheme as create and edit: Success, Warning for
                 // service faults, Error for anything else.
                 _productTypeApplication.Delete(id);
-                StatusReturn _status = StatusReturn.Success;
-                return Json(new { status = _status.ToString(), title = "Tipo Produto", msg = Messages.DeleteSuccess });
+                return Json(new { status = StatusReturn.Success.ToString(), title = "Tipo Produto", msg = Messages.DeleteSuccess });
 
             }
             catch (System.ServiceModel.FaultException ex)
             {
-                StatusReturn _status = StatusReturn.Warning;
-                return Json(new { status = _status.ToString(), title = "Tipo Produto", msg = ex.Message });
+                return Json(new { status = StatusReturn.Warning.ToString(), title = "Tipo Produto", msg = ex.Message });
             }
             catch (Exception ex)
             {
-                StatusReturn _status = StatusReturn.Error;
-                return Json(new { status = _status.ToString(), title = "Tipo Produto", msg = ex.Message });
+                return Json(new { status = StatusReturn.Error.ToString(), title = "Tipo Produto", msg = ex.Message });
 
             }
         }
@@ -171,9 +162,7 @@ namespace CORE.BackOffice.UI.Controllers
             // of a status message.
             List<ProductType> products = _productTypeApplication.Get(Mapper.Map<ProductTypeFilterViewModel, ProductType>(ProductTypeViewModel));
             List<ProductTypeViewModel> productsType = Mapper.Map<List<ProductType>, List<ProductTypeViewModel>>(products);
-            var tipoExport = ProductTypeViewModel.TYPE_EXPORT;
-
-            switch (tipoExport)
+            switch (ProductTypeViewModel.TYPE_EXPORT)
             {
                 // The "Export" view is rendered to HTML, and that HTML is then converted to PDF
                 // bytes for download.

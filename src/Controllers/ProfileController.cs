@@ -65,19 +65,16 @@ namespace CORE.BackOffice.UI.Controllers
             {               
                 // The creating user is taken from the current session, never from the posted form.
                 profile.CreateUser = idUserCurrent;
-                var returnCreate = _profileApplication.Create(Mapper.Map<ProfileViewModel, Profile>(profile));
-                StatusReturn statusReturn = StatusReturn.Success;
-                return Json(new { status = statusReturn.ToString(), table = "Perfil", msg = Messages.CreateSuccess });
+                _profileApplication.Create(Mapper.Map<ProfileViewModel, Profile>(profile));
+                return Json(new { status = StatusReturn.Success.ToString(), table = "Perfil", msg = Messages.CreateSuccess });
             }
             catch (FaultException fex)
             {
-                StatusReturn statusReturn = StatusReturn.Warning;
-                return Json(new { status = statusReturn.ToString(), table = "Perfil", msg = fex.Message });
+                return Json(new { status = StatusReturn.Warning.ToString(), table = "Perfil", msg = fex.Message });
             }
             catch (Exception ex)
             {
-                StatusReturn statusReturn = StatusReturn.Error;
-                return Json(new { status = statusReturn.ToString(), table = "Perfil", msg = ex.Message });
+                return Json(new { status = StatusReturn.Error.ToString(), table = "Perfil", msg = ex.Message });
             }
         }
 
@@ -106,18 +103,15 @@ namespace CORE.BackOffice.UI.Controllers
                 // carries it.
                 profile.USER_MODIFIED = idUserCurrent;
                 _profileApplication.Edit(Mapper.Map<ProfileViewModel, Profile>(profile));
-                StatusReturn statusReturn = StatusReturn.Success;
-                return Json(new { status = statusReturn.ToString(), table = "Perfil", msg = Messages.EditSuccess });
+                return Json(new { status = StatusReturn.Success.ToString(), table = "Perfil", msg = Messages.EditSuccess });
             }
             catch (FaultException fex)
             {
-                StatusReturn statusReturn = StatusReturn.Warning;
-                return Json(new { status = statusReturn.ToString(), table = "Perfil", msg = fex.Message });
+                return Json(new { status = StatusReturn.Warning.ToString(), table = "Perfil", msg = fex.Message });
             }
             catch (Exception ex)
             {
-                StatusReturn statusReturn = StatusReturn.Error;
-                return Json(new { status = statusReturn.ToString(), table = "Perfil", msg = ex.Message });
+                return Json(new { status = StatusReturn.Error.ToString(), table = "Perfil", msg = ex.Message });
             }
         }
         
@@ -127,18 +121,15 @@ namespace CORE.BackOffice.UI.Controllers
             try
             {
                 _profileApplication.Delete(id);
-                StatusReturn statusReturn = StatusReturn.Success;
-                return Json(new { status = statusReturn.ToString(), table = "Perfil", msg = Messages.DeleteSuccess });
+                return Json(new { status = StatusReturn.Success.ToString(), table = "Perfil", msg = Messages.DeleteSuccess });
             }
             catch (FaultException fex)
             {
-                StatusReturn statusReturn = StatusReturn.Warning;
-                return Json(new { status = statusReturn.ToString(), table = "Perfil", msg = fex.Message });
+                return Json(new { status = StatusReturn.Warning.ToString(), table = "Perfil", msg = fex.Message });
             }
             catch (Exception ex)
             {
-                StatusReturn statusReturn = StatusReturn.Error;
-                return Json(new { status = statusReturn.ToString(), table = "Perfil", msg = ex.Message });
+                return Json(new { status = StatusReturn.Error.ToString(), table = "Perfil", msg = ex.Message });
             }
         }
 

@@ -75,19 +75,16 @@ namespace CORE.BackOffice.UI.Controllers
             {
                 // The creator id is taken from the session, overriding anything posted.
                 profileForm.CREATE_USER = idUserCurrent;
-                var returnCreate = _profileXFormApplication.Create(Mapper.Map<ProfileFormViewModel,ProfileXForm>(profileForm));
-                StatusReturn statusReturn = StatusReturn.Success;
-                return Json(new { status = statusReturn.ToString(), table = "Acesso", msg = Messages.CreateSuccess });
+                _profileXFormApplication.Create(Mapper.Map<ProfileFormViewModel,ProfileXForm>(profileForm));
+                return Json(new { status = StatusReturn.Success.ToString(), table = "Acesso", msg = Messages.CreateSuccess });
             }
             catch (FaultException fex)
             {
-                StatusReturn statusReturn = StatusReturn.Warning;
-                return Json(new { status = statusReturn.ToString(), table = "Acesso", msg = fex.Message });
+                return Json(new { status = StatusReturn.Warning.ToString(), table = "Acesso", msg = fex.Message });
             }
             catch (Exception ex)
             {
-                StatusReturn statusReturn = StatusReturn.Error;
-                return Json(new { status = statusReturn.ToString(),table = "Acesso", msg = ex.Message });
+                return Json(new { status = StatusReturn.Error.ToString(),table = "Acesso", msg = ex.Message });
             }
         }
 
@@ -110,18 +107,15 @@ namespace CORE.BackOffice.UI.Controllers
                 // The modifying user comes from the session before mapping.
                 profileForm.USER_MODIFIED = idUserCurrent;
                 _profileXFormApplication.Edit(Mapper.Map<ProfileFormViewModel, ProfileXForm>(profileForm));
-                StatusReturn statusReturn = StatusReturn.Success;
-                return Json(new { status = statusReturn.ToString(), table = "Perfil", msg = Messages.EditSuccess });
+                return Json(new { status = StatusReturn.Success.ToString(), table = "Perfil", msg = Messages.EditSuccess });
             }
             catch (FaultException fex)
             {
-                StatusReturn statusReturn = StatusReturn.Warning;
-                return Json(new { status = statusReturn.ToString(), table = "Perfil", msg = fex.Message });
+                return Json(new { status = StatusReturn.Warning.ToString(), table = "Perfil", msg = fex.Message });
             }
             catch (Exception ex)
             {
-                StatusReturn statusReturn = StatusReturn.Error;
-                return Json(new { status = statusReturn.ToString(), table = "Perfil", msg = ex.Message });
+                return Json(new { status = StatusReturn.Error.ToString(), table = "Perfil", msg = ex.Message });
             }
         }
 
@@ -131,18 +125,15 @@ namespace CORE.BackOffice.UI.Controllers
             try
             {
                 _profileXFormApplication.Delete(id);
-                StatusReturn statusReturn = StatusReturn.Success;
-                return Json(new { status = statusReturn.ToString(), table = "Acesso", msg = Messages.DeleteSuccess });
+                return Json(new { status = StatusReturn.Success.ToString(), table = "Acesso", msg = Messages.DeleteSuccess });
             }
             catch (FaultException fex)
             {
-                StatusReturn statusReturn = StatusReturn.Warning;
-                return Json(new { status = statusReturn.ToString(), table = "Acesso", msg = fex.Message });
+                return Json(new { status = StatusReturn.Warning.ToString(), table = "Acesso", msg = fex.Message });
             }
             catch (Exception ex)
             {
-                StatusReturn statusReturn = StatusReturn.Error;
-                return Json(new { status = statusReturn.ToString(), table = "Acesso", msg = ex.Message });
+                return Json(new { status = StatusReturn.Error.ToString(), table = "Acesso", msg = ex.Message });
             }
         }
         
