@@ -226,22 +226,22 @@ namespace CORE.BackOffice.UI.Controllers
             }
         }
 
-        public SelectList DDLExperienviaVencer(int? idExperienviaVencer = -1, bool isSearch = true)
+        public SelectList DDLExperienciaVencer(int? idExperienciaVencer = -1, bool isSearch = true)
         {
-            List<ExperienviaVencer> lstExperienviaVencer = new List<ExperienviaVencer>();
+            List<ExperienciaVencer> lstExperienciaVencer = new List<ExperienciaVencer>();
 
             if (isSearch)
             {
-                lstExperienviaVencer.Add(new ExperienviaVencer { IdExperienviaVencer = -1, Nome = "Todos" });
+                lstExperienciaVencer.Add(new ExperienciaVencer { IdExperienciaVencer = -1, Nome = "Todos" });
             }
             else
             {
-                lstExperienviaVencer.Add(new ExperienviaVencer { IdExperienviaVencer = -1, Nome = "Selecione" });
+                lstExperienciaVencer.Add(new ExperienciaVencer { IdExperienciaVencer = -1, Nome = "Selecione" });
             }
 
-            lstExperienviaVencer.AddRange(ExperienviaVencer.Get());
+            lstExperienciaVencer.AddRange(ExperienciaVencer.Get());
 
-            SelectList result = new SelectList(lstExperienviaVencer, "IdExperienviaVencer", "Nome", idExperienviaVencer);
+            SelectList result = new SelectList(lstExperienciaVencer, "IdExperienciaVencer", "Nome", idExperienciaVencer);
 
             return result;
         }
@@ -286,7 +286,7 @@ namespace CORE.BackOffice.UI.Controllers
             return result;
         }
 
-        public SelectList DDLEstadoCivil(int? idSexo = -1, bool isSearch = true)
+        public SelectList DDLEstadoCivil(int? idEstadoCivil = -1, bool isSearch = true)
         {
             List<EstadoCivil> lstEstadoCivil = new List<EstadoCivil>();
 
@@ -301,7 +301,7 @@ namespace CORE.BackOffice.UI.Controllers
 
             lstEstadoCivil.AddRange(EstadoCivil.Get());
 
-            SelectList result = new SelectList(lstEstadoCivil, "IdEstadoCivil", "Nome", idSexo);
+            SelectList result = new SelectList(lstEstadoCivil, "IdEstadoCivil", "Nome", idEstadoCivil);
 
             return result;
         }
@@ -425,22 +425,22 @@ namespace CORE.BackOffice.UI.Controllers
             return result;
         }
 
-        public SelectList DDLoja(int? idLoja = -1, bool isSearch = true)
+        public SelectList DDLLoja(int? idLoja = -1, bool isSearch = true)
         {
-            List<Loja> lstCargo = new List<Loja>();
+            List<Loja> lstLoja = new List<Loja>();
 
             if (isSearch)
             {
-                lstCargo.Add(new Loja { IdLoja = -1, Nome = "Todos" });
+                lstLoja.Add(new Loja { IdLoja = -1, Nome = "Todos" });
             }
             else
             {
-                lstCargo.Add(new Loja { IdLoja = -1, Nome = "Selecione" });
+                lstLoja.Add(new Loja { IdLoja = -1, Nome = "Selecione" });
             }
 
-            lstCargo.AddRange(_lojaApplication.Get());
+            lstLoja.AddRange(_lojaApplication.Get());
 
-            SelectList result = new SelectList(lstCargo, "IdLoja", "Nome", idLoja);
+            SelectList result = new SelectList(lstLoja, "IdLoja", "Nome", idLoja);
 
             return result;
         }

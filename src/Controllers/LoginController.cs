@@ -16,9 +16,9 @@ namespace CORE.BackOffice.UI.Controllers
     {
         private readonly IUserApplication _userApplication;
 
-        public LoginController(IUserApplication userAplication)
+        public LoginController(IUserApplication userApplication)
         {
-            _userApplication = userAplication;
+            _userApplication = userApplication;
         }
 
         public ActionResult Index()

@@ -160,15 +160,15 @@ namespace CORE.BackOffice.UI.Controllers
         {
             // Export uses no try/catch, so a failure here reaches the MVC error pipeline instead
             // of a status message.
-            List<ProductType> products = _productTypeApplication.Get(Mapper.Map<ProductTypeFilterViewModel, ProductType>(ProductTypeViewModel));
-            List<ProductTypeViewModel> productsType = Mapper.Map<List<ProductType>, List<ProductTypeViewModel>>(products);
+            List<ProductType> productTypes = _productTypeApplication.Get(Mapper.Map<ProductTypeFilterViewModel, ProductType>(ProductTypeViewModel));
+            List<ProductTypeViewModel> productTypesView = Mapper.Map<List<ProductType>, List<ProductTypeViewModel>>(productTypes);
             switch (ProductTypeViewModel.TYPE_EXPORT)
             {
                 // The "Export" view is rendered to HTML, and that HTML is then converted to PDF
                 // bytes for download.
                 case "PDF":
                     {
-                        var htmlContent = RenderRazorViewToString("Export", productsType);
+                        var htmlContent = RenderRazorViewToString("Export", productTypesView);
                         var resultPdf = PdfSharpConvert(htmlContent);
 
                         var result = new FileContentResult(resultPdf, "application/pdf");
@@ -181,13 +181,13 @@ namespace CORE.BackOffice.UI.Controllers
                     {
                         Response.AddHeader("content-disposition", "attachment; filename=Export.xls");
                         Response.ContentType = "application/ms-excel";
-                        return View(productsType);
+                        return View(productTypesView);
                     }
                 // Any other or missing TYPE_EXPORT value renders the same view inline, without
                 // download headers.
                 default:
                     {
-                        return View(productsType);
+                        return View(productTypesView);
                     }
             }
         }

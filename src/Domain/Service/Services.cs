@@ -96,7 +96,7 @@ namespace CORE.Domain.Service
             DateTime hoje = DateTime.Today;
 
             return repository.Get(new Funcionario { IdCompany = idCompany })
-                .Where(f => f.IdCompany == idCompany && ExperienviaVencer.Get().Select(e => f.DataAdmissao.Date.AddDays(e.IdExperienviaVencer))
+                .Where(f => f.IdCompany == idCompany && ExperienciaVencer.Get().Select(e => f.DataAdmissao.Date.AddDays(e.IdExperienciaVencer))
                     .Any(fim => fim >= hoje && fim <= hoje.AddDays(DiasAviso)))
                 .ToList();
         }
